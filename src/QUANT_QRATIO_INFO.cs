@@ -1,0 +1,17 @@
+namespace Agilent.MassSpectrometry.DataAnalysis.Quantitative
+{
+    /// <summary>
+    /// Low and high response bounds for up to 10 qualifiers, indexed by qualifier slot.
+    /// </summary>
+    public class QUANT_QRATIO_INFO
+    {
+        public QUANT_QRATIO_INFO()
+        {
+            loResponse = new double[10];
+            hiResponse = new double[10];
+        }
+
+        public double[] loResponse;
+        public double[] hiResponse;
+    }
+}
