@@ -69,7 +69,7 @@ namespace Agilent.MassSpectrometry.DataAnalysis.Quantitative
 
 			m_target_cpndentry = new QUANT_CPNDENTRY();
 			m_istd_cpndentry = new QUANT_CPNDENTRY();
-			m_cpndentry = null;
+			m_cpndentry = m_target_cpndentry;
 
 			m_qe = new QUANT_ENVIRONMENT();
 
@@ -731,6 +731,7 @@ namespace Agilent.MassSpectrometry.DataAnalysis.Quantitative
 				{
 					m_istdCompoundId = compoundId;
 					LoadCompoundEntryFromCompoundRow(m_istd_cpndentry, compoundRow);
+					LoadCalibLevelInfoFromCompoundRow(m_istd_cpndentry, compoundRow);
 					m_cpndentry = m_istd_cpndentry;
 				}
 			}
@@ -753,6 +754,8 @@ namespace Agilent.MassSpectrometry.DataAnalysis.Quantitative
 				cpndentry.calib_level_info[i].enabled = calibrationRows[i].LevelEnable;
 				cpndentry.calib_level_info[i].avg_counter = calibrationRows[i].IsLevelAverageCounterNull() ? (ushort)0 : (ushort)calibrationRows[i].LevelAverageCounter;
 				cpndentry.calib_level_info[i].LevelID = calibrationRows[i].LevelID;
+				cpndentry.calib_level_info[i].LevelName = calibrationRows[i].LevelName;
+				cpndentry.calib_level_info[i].CalibrationSTDFileName = calibrationRows[i].CalibrationSTDPathName;
 			}
 			// Unused slots are marked empty with the null sentinels and LevelID -1.
 			// LevelIdToLevelIndex relies on this to find free slots.
@@ -762,6 +765,8 @@ namespace Agilent.MassSpectrometry.DataAnalysis.Quantitative
 				cpndentry.calib_level_info[i].response = QUANT_NULL_RESPONSE;
 				cpndentry.calib_level_info[i].avg_counter = 0;
 				cpndentry.calib_level_info[i].LevelID = -1;
+				cpndentry.calib_level_info[i].LevelName = "";
+				cpndentry.calib_level_info[i].CalibrationSTDFileName = "";
 			}
 		}
 
@@ -862,27 +867,29 @@ namespace Agilent.MassSpectrometry.DataAnalysis.Quantitative
 			for (int i = 0; i < m_cpndentry.aux.auxRep.Length; i++)
 			{
 			}
-			m_cpndentry.bTimeRefPeak_ = false;
 
 			// Delete the calibration rows associated with this target, before adding the new ones
 			foreach (var calibrationRow in calibrationRows)
 			{
 				m_qds.Calibration.RemoveCalibrationRow(calibrationRow);
 			}
-			// Loops over the old row count, not over all level slots, so levels beyond that count
-			// are not written.
-			for (cal = 0; cal < calibrationRows.Length; ++cal)
+			// Every level slot with a concentration is written as a new row.
+			for (cal = 0; cal < QUANT_NUM_CALIB_LEVELS; ++cal)
 			{
 				if (QDBMS.QUANT_NULL_CONC != m_cpndentry.calib_level_info[cal].conc)
 				{
-					// The new row is created and filled but not added to the Calibration table
-					// here.
 					var calibrationRow = m_qds.Calibration.NewCalibrationRow();
+					calibrationRow.BatchID = compoundEntry.BatchID;
+					calibrationRow.SampleID = compoundEntry.SampleID;
+					calibrationRow.CompoundID = compoundEntry.CompoundID;
+					calibrationRow.LevelEnable = m_cpndentry.calib_level_info[cal].enabled;
+					calibrationRow.LevelName = m_cpndentry.calib_level_info[cal].LevelName;
 					calibrationRow.LevelConcentration = m_cpndentry.calib_level_info[cal].conc;
 					calibrationRow.LevelResponse = m_cpndentry.calib_level_info[cal].response;
 					calibrationRow.LevelAverageCounter = (double)m_cpndentry.calib_level_info[cal].avg_counter;
 					calibrationRow.LevelID = m_cpndentry.calib_level_info[cal].LevelID;
 					calibrationRow.CalibrationSTDPathName = m_cpndentry.calib_level_info[cal].CalibrationSTDFileName;
+					m_qds.Calibration.AddCalibrationRow(calibrationRow);
 				}
 			}
 
@@ -894,6 +901,7 @@ namespace Agilent.MassSpectrometry.DataAnalysis.Quantitative
 			compoundEntry.BlankResponseOffset = m_cpndentry.dCurveFitOffset;
 			compoundEntry.ISTDFlag = m_cpndentry.bISTDPeak;
 			compoundEntry.TimeReferenceFlag = m_cpndentry.bTimeRefPeak_;
+			compoundEntry.MaximumNumberOfHits = m_cpndentry.maxHits;
 			// QUANT_ISTD and any unknown code are saved as GreatestResponse.
 			switch (m_cpndentry.peakSelectCriterion)
 			{
@@ -910,8 +918,8 @@ namespace Agilent.MassSpectrometry.DataAnalysis.Quantitative
 					compoundEntry.PeakSelectionCriterion = PeakSelectionCriterion.GreatestResponse.ToString();
 					break;
 			}
-			// Existing qualifier rows are updated and then removed. Only slots at or beyond the
-			// old row count are re-added as new rows.
+			// Existing qualifier rows are updated in place. Slots at or beyond the old row count
+			// are added as new rows.
 			var arraySize = qualifierRows.Length;
 			for (qual = 0; qual < arraySize; ++qual)
 			{
@@ -925,12 +933,6 @@ namespace Agilent.MassSpectrometry.DataAnalysis.Quantitative
 				// 35.5 percent.
 				qualifierRows[qual].RelativeResponse = m_cpndentry.qualifier_ion[qual].rel_response/10.0;
 
-			}
-
-			// Delete all preexisting qualifier rows
-			foreach (QuantitationDataSet.TargetQualifierRow qualifierRow in qualifierRows)
-			{
-				m_qds.TargetQualifier.RemoveTargetQualifierRow(qualifierRow);
 			}
 
 			// Fill the newly allocated rows
@@ -949,6 +951,7 @@ namespace Agilent.MassSpectrometry.DataAnalysis.Quantitative
 					targetQualifierRow.IntegrationParameters = m_cpndentry.qual_addl_info[qual].paramFile;
 					targetQualifierRow.Uncertainty = m_cpndentry.qual_addl_info[qual].pct_uncertain / 10.0;
 					targetQualifierRow.MZ = m_cpndentry.qualifier_ion[qual].mz;
+					targetQualifierRow.SelectedMZ = m_cpndentry.qualifier_ion[qual].precursorMZ;
 					targetQualifierRow.RelativeResponse = m_cpndentry.qualifier_ion[qual].rel_response / 10.0;
 				}
 
@@ -973,6 +976,7 @@ namespace Agilent.MassSpectrometry.DataAnalysis.Quantitative
 			// Converts milliseconds back to minutes. Example: 315000 becomes 5.25.
 			compoundEntry.RetentionTime = m_cpndentry.target_signal.actual_rt / 60000.0;
 			compoundEntry.MZ = m_cpndentry.target_signal.mz;
+			compoundEntry.SelectedMZ = m_cpndentry.target_signal.precursorMZ;
 			compoundEntry.IntegrationParameters = m_cpndentry.tgt_addl_info.paramFile;
 			switch (m_cpndentry.uncert_modifier)
 			{
@@ -992,7 +996,7 @@ namespace Agilent.MassSpectrometry.DataAnalysis.Quantitative
 		public int PutCompoundNumber(short compoundId)
 		{
 			// Finds the row by its primary key. A missing id gives a null row.
-			var compoundEntry = (QuantitationDataSet.TargetCompoundRow) m_qds.TargetCompound.Rows.Find(compoundId);
+			var compoundEntry = m_qds.TargetCompound.FindByBatchIDSampleIDCompoundID(-1, -1, compoundId);
 			FillTargetCompoundRow(compoundEntry);
 			return compoundId;
 		}
@@ -1008,15 +1012,21 @@ namespace Agilent.MassSpectrometry.DataAnalysis.Quantitative
 		/// </summary>
 		public short InsertEntry(short iISTDCmpdRef, bool useDefaultValues)
 		{
+			if (m_bDirty)
+			{
+				PutCompoundNumber((short)m_CurrentCompoundId);
+			}
 			var compoundEntry = m_qds.TargetCompound.NewTargetCompoundRow();
 			m_qds.TargetCompound.AddTargetCompoundRow(compoundEntry);
-			compoundEntry.ISTDCompoundID = iISTDCmpdRef;
+			m_cpndentry.ISTDCmpdRef = iISTDCmpdRef;
 			if (useDefaultValues)
 			{
-				// MakeNullRecord writes into m_cpndentry, which must already refer to a slot.
 				MakeNullRecord();
 			}
 			FillTargetCompoundRow(compoundEntry);
+			// The cache slots no longer hold the compounds they were read for.
+			m_targetCompoundId = int.MaxValue;
+			m_istdCompoundId = int.MaxValue;
 			SetDbTimeStamp();
 			m_CurrentCompoundId = compoundEntry.CompoundID;
 			return compoundEntry.CompoundID;
@@ -1300,14 +1310,17 @@ namespace Agilent.MassSpectrometry.DataAnalysis.Quantitative
 
 		public short AddLevel(short compoundId, string calibName, short levelId, string levelName, double dLevelConcentration, double dLevelResponse)
 		{
-			// Builds a calibration row but does not add it to the table, and always returns 0.
+			// Adds the level as a calibration row, and always returns 0.
 			var calibrationRow = m_qds.Calibration.NewCalibrationRow();
 			calibrationRow.CompoundID = compoundId;
+			calibrationRow.LevelID = levelId;
+			calibrationRow.LevelName = levelName;
 			calibrationRow.BatchID = -1;
 			calibrationRow.SampleID = -1;
 			calibrationRow.CalibrationType = calibName;
 			calibrationRow.LevelConcentration = dLevelConcentration;
 			calibrationRow.LevelResponse = dLevelResponse;
+			m_qds.Calibration.AddCalibrationRow(calibrationRow);
 			return 0;
 		}
 

@@ -37,6 +37,7 @@ namespace Agilent.MassSpectrometry.DataAnalysis.Quantitative
     internal sealed class QUANT_CALIB_LEVEL_INFO
     {
         internal short LevelID;             /* calibration sample level# */
+        internal string LevelName = "";     /* calibration level name */
         /// <summary>
         /// -1 marks a level with no concentration yet; a real value of -1 cannot be told apart from
         /// this default.

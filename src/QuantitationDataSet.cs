@@ -160,11 +160,6 @@ namespace Agilent.MassSpectrometry.DataAnalysis.Quantitative
                 Rows.Add(row);
             }
 
-            public void RemoveTargetQualifierRow(TargetQualifierRow row)
-            {
-                Rows.Remove(row);
-            }
-
             protected override Type GetRowType()
             {
                 return typeof(TargetQualifierRow);
