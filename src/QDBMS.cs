@@ -867,6 +867,9 @@ namespace Agilent.MassSpectrometry.DataAnalysis.Quantitative
 			for (int i = 0; i < m_cpndentry.aux.auxRep.Length; i++)
 			{
 			}
+			// Aux slots 7 and 8 hold the isotopic dilution values, as they are loaded.
+			compoundEntry.RxUnlabeledIsotopicDilution = m_cpndentry.aux.auxRep[7];
+			compoundEntry.RyLabeledIsotopicDilution = m_cpndentry.aux.auxRep[8];
 
 			// Delete the calibration rows associated with this target, before adding the new ones
 			foreach (var calibrationRow in calibrationRows)

@@ -16,6 +16,7 @@ namespace Agilent.MassSpectrometry.DataAnalysis.Quantitative.Tests
             qdbms.SetMaxHitsToReport(1, 4);
             qdbms.SetLevelResponse(1, 1, 0.55);
             qdbms.SetQualifierRelResp(1, 0, 0.125);
+            qdbms.SetUserDefinedScalar(1, 9, 0.5);
             qdbms.GetCompoundName(2);
 
             QDBMS reloaded = new QDBMS(dataSet);
@@ -26,6 +27,7 @@ namespace Agilent.MassSpectrometry.DataAnalysis.Quantitative.Tests
             Assert.Equal(0.55, reloaded.GetLevelResponse(1, 1));
             Assert.Equal(0.125, reloaded.GetQualifierRelResp(1, 0), 6);
             Assert.Equal(0.078, reloaded.GetQualifierRelResp(1, 1), 6);
+            Assert.Equal(0.5, reloaded.GetUserDefinedScalar(1, 9));
             Assert.Equal(2, dataSet.TargetCompound[1].GetTargetQualifierRows().Length);
             Assert.Equal(3, dataSet.TargetCompound[1].GetCalibrationRows().Length);
             Assert.Equal(2, reloaded.GetLevelId("Mid"));

@@ -51,6 +51,7 @@ namespace Agilent.MassSpectrometry.DataAnalysis.Quantitative.Tests
             Assert.True(qdbms.LevelInfoExists(1, 2));
             Assert.False(qdbms.LevelInfoExists(1, 3));
             Assert.Equal(10.0, qdbms.GetLevelConcentration(1, 2));
+            Assert.Equal(0.02, qdbms.GetUserDefinedScalar(1, 8));
 
             Assert.True(qdbms.IsQuantitatedByHeight(2));
             Assert.True(qdbms.IsQualifierAreaSummed(2, 1));
