@@ -386,7 +386,8 @@ namespace Agilent.MassSpectrometry.DataAnalysis.Quantitative
 			short relatedIstdCpndNum;
 			if (IsIstdAnalyte(compoundId) && GetRelatedIstdCpndNum(compoundId, out relatedIstdCpndNum))
 			{
-				retRelatedIstdCpndNum = GetCompoundNumber(relatedIstdCpndNum);
+				CheckCurrentCompoundId(relatedIstdCpndNum);
+				retRelatedIstdCpndNum = relatedIstdCpndNum;
 			}
 
 			return retRelatedIstdCpndNum;
@@ -666,8 +667,9 @@ namespace Agilent.MassSpectrometry.DataAnalysis.Quantitative
 			var indexSize = m_qds.TargetCompound.Rows.Count;
 			for (i = 0; i < indexSize; i++)
 			{
-				if ((cpndType == QDBMS.QUANT_TIMEREF && IsTimeReference(i)) ||
-                    (cpndType == QDBMS.QUANT_ISTD && IsIstd(i)))
+				var compoundId = (short)GetCompoundIdByIndex(i);
+				if ((cpndType == QDBMS.QUANT_TIMEREF && IsTimeReference(compoundId)) ||
+                    (cpndType == QDBMS.QUANT_ISTD && IsIstd(compoundId)))
 				{
 					entryCount++;
 				}
@@ -932,6 +934,7 @@ namespace Agilent.MassSpectrometry.DataAnalysis.Quantitative
 				// by 10 gives 20 percent.
 				qualifierRows[qual].Uncertainty = m_cpndentry.qual_addl_info[qual].pct_uncertain/10.0;
 				qualifierRows[qual].MZ = m_cpndentry.qualifier_ion[qual].mz;
+				qualifierRows[qual].SelectedMZ = m_cpndentry.qualifier_ion[qual].precursorMZ;
 				// Same reverse scaling as uncertainty. Example: a stored 355 is written back as
 				// 35.5 percent.
 				qualifierRows[qual].RelativeResponse = m_cpndentry.qualifier_ion[qual].rel_response/10.0;

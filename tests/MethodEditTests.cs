@@ -35,6 +35,18 @@ namespace Agilent.MassSpectrometry.DataAnalysis.Quantitative.Tests
         }
 
         [Fact]
+        public void AnEditIsSavedWhenGetRelatedIstdSwitchesToTheIstd()
+        {
+            QuantitationDataSet dataSet = MethodFile.Load();
+            QDBMS qdbms = new QDBMS(dataSet);
+            qdbms.SetCompoundName(2, "x");
+
+            Assert.Equal(0, qdbms.GetRelatedIstd(2));
+
+            Assert.Equal("x", dataSet.TargetCompound[2].CompoundName);
+        }
+
+        [Fact]
         public void ALevelMadeInTheCacheIsSavedByUpdateEntry()
         {
             QuantitationDataSet dataSet = MethodFile.Load();

@@ -91,6 +91,14 @@ namespace Agilent.MassSpectrometry.DataAnalysis.Quantitative.Tests
             Assert.True(qdbms.IsTimeReference(0));
             Assert.Equal(1, qdbms.SpecialEntryCount(QDBMS.QUANT_ISTD));
             Assert.Equal(1, qdbms.SpecialEntryCount(QDBMS.QUANT_TIMEREF));
+
+            // Without the ISTD row the compound ids are 1 and 2.
+            QuantitationDataSet dataSet = MethodFile.Load();
+            dataSet.TargetCompound.Rows.RemoveAt(0);
+            dataSet.TargetCompound[1].TimeReferenceFlag = true;
+            qdbms = new QDBMS(dataSet);
+            Assert.Equal(0, qdbms.SpecialEntryCount(QDBMS.QUANT_ISTD));
+            Assert.Equal(1, qdbms.SpecialEntryCount(QDBMS.QUANT_TIMEREF));
         }
 
         [Fact]
