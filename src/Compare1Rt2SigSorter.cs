@@ -11,17 +11,14 @@ namespace Agilent.MassSpectrometry.DataAnalysis.Quantitative
     {
         public int Compare(QUANT_INDIV_PEAK x, QUANT_INDIV_PEAK y)
         {
-            QUANT_INDIV_PEAK p1 = x;
-            QUANT_INDIV_PEAK p2 = y;
-
-            if (p1.individual_rt < p2.individual_rt)
+            if (x.individual_rt < y.individual_rt)
                 return -1;
             else
             {
-                if (p1.individual_rt > p2.individual_rt)
+                if (x.individual_rt > y.individual_rt)
                     return 1;
                 else
-                    return p1.signal.CompareTo(p2.signal);
+                    return x.signal.CompareTo(y.signal);
             }
         }
     }

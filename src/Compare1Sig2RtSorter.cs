@@ -11,21 +11,18 @@ namespace Agilent.MassSpectrometry.DataAnalysis.Quantitative
     {
         public int Compare(QUANT_INDIV_PEAK x, QUANT_INDIV_PEAK y)
         {
-            QUANT_INDIV_PEAK p1 = x;
-            QUANT_INDIV_PEAK p2 = y;
-
             // Signal comparison dominates; retention time is only consulted when both m/z values
             // match exactly.
-            int nSignalSort = p1.signal.CompareTo(p2.signal);
+            int nSignalSort = x.signal.CompareTo(y.signal);
             if (nSignalSort != 0)
                 return nSignalSort;
             else
             {
-                if (p1.individual_rt < p2.individual_rt)
+                if (x.individual_rt < y.individual_rt)
                     return -1;
                 else
                 {
-                    if (p1.individual_rt > p2.individual_rt)
+                    if (x.individual_rt > y.individual_rt)
                         return 1;
                     else
                         return 0;
