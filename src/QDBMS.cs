@@ -46,8 +46,7 @@ namespace Agilent.MassSpectrometry.DataAnalysis.Quantitative
 
 		public static QuantitationDataSet NewQuantitationDataSet()
 		{
-			var qds = new QuantitationDataSet();
-			return qds;
+			return new QuantitationDataSet();
 		}
 
 		/// <summary>
@@ -866,9 +865,6 @@ namespace Agilent.MassSpectrometry.DataAnalysis.Quantitative
 			var calibrationRows = compoundEntry.GetCalibrationRows();
 			compoundEntry.AreaCorrectionFactor = m_cpndentry.areaCorrFactor;
 			compoundEntry.AreaCorrectionMZ = m_cpndentry.areaCorrMz;
-			for (int i = 0; i < m_cpndentry.aux.auxRep.Length; i++)
-			{
-			}
 			// Aux slots 7 and 8 hold the isotopic dilution values, as they are loaded.
 			compoundEntry.RxUnlabeledIsotopicDilution = m_cpndentry.aux.auxRep[7];
 			compoundEntry.RyLabeledIsotopicDilution = m_cpndentry.aux.auxRep[8];
@@ -891,7 +887,7 @@ namespace Agilent.MassSpectrometry.DataAnalysis.Quantitative
 					calibrationRow.LevelName = m_cpndentry.calib_level_info[cal].LevelName;
 					calibrationRow.LevelConcentration = m_cpndentry.calib_level_info[cal].conc;
 					calibrationRow.LevelResponse = m_cpndentry.calib_level_info[cal].response;
-					calibrationRow.LevelAverageCounter = (double)m_cpndentry.calib_level_info[cal].avg_counter;
+					calibrationRow.LevelAverageCounter = m_cpndentry.calib_level_info[cal].avg_counter;
 					calibrationRow.LevelID = m_cpndentry.calib_level_info[cal].LevelID;
 					calibrationRow.CalibrationSTDPathName = m_cpndentry.calib_level_info[cal].CalibrationSTDFileName;
 					m_qds.Calibration.AddCalibrationRow(calibrationRow);
@@ -1138,7 +1134,6 @@ namespace Agilent.MassSpectrometry.DataAnalysis.Quantitative
 		//	       a single analyte based on quantHitNum
 		public QUANT_RESULTS GetQuantResult(short compoundId, short quantHitNum)
 		{
-			var compoundRow = m_qds.TargetCompound.FindByBatchIDSampleIDCompoundID(-1, -1, compoundId);
 			// The peak is looked up with quantHitNum as its PeakID.
 			var compoundPeakRow = m_qds.Peak.FindByBatchIDSampleIDCompoundIDPeakID(-1, -1, compoundId, quantHitNum);
 			var compoundQualifierRows = compoundPeakRow.GetPeakQualifierRows();
@@ -1210,8 +1205,6 @@ namespace Agilent.MassSpectrometry.DataAnalysis.Quantitative
 		//	OUTPUT:  void
 		public void PutQuantResult(QUANT_RESULTS rsltToUpdate, short compoundId, short hitNumber) //hithNumber is 1-based
 		{
-			QuantitationDataSet.TargetCompoundRow compoundRow = m_qds.TargetCompound.FindByBatchIDSampleIDCompoundID(-1, -1, compoundId);
-
 			var compoundPeakRow = m_qds.Peak.FindByBatchIDSampleIDCompoundIDPeakID(-1, -1, compoundId, hitNumber);
 			var compoundQualifierRows = compoundPeakRow.GetPeakQualifierRows();
 
