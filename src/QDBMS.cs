@@ -381,7 +381,7 @@ namespace Agilent.MassSpectrometry.DataAnalysis.Quantitative
 		/// </summary>
 		public short GetRelatedIstd(short compoundId)
 		{
-			short retRelatedIstdCpndNum = -1;
+			short retRelatedIstdCpndNum = QUANT_CPNDENTRY.NoInternalStandardReference;
 			short relatedIstdCpndNum;
 			if (IsIstdAnalyte(compoundId) && GetRelatedIstdCpndNum(compoundId, out relatedIstdCpndNum))
 			{
@@ -849,7 +849,7 @@ namespace Agilent.MassSpectrometry.DataAnalysis.Quantitative
 
 			cpndentry.uncert_modifier = compoundRow.IsUncertaintyRelativeOrAbsoluteNull() ? (ushort)0 : (ushort)(int)Enum.Parse(typeof(UncertaintyMode), compoundRow.UncertaintyRelativeOrAbsolute);
 			cpndentry.units_descriptor = compoundRow.IsConcentrationUnitsNull() ? "" : compoundRow.ConcentrationUnits;
-			cpndentry.ISTDCmpdRef = compoundRow.IsISTDCompoundIDNull() ? (short)-1 : compoundRow.ISTDCompoundID;
+			cpndentry.ISTDCmpdRef = compoundRow.IsISTDCompoundIDNull() ? QUANT_CPNDENTRY.NoInternalStandardReference : compoundRow.ISTDCompoundID;
 
 			// A fresh load has no pending edits.
 			m_bDirty = false;
@@ -1046,7 +1046,7 @@ namespace Agilent.MassSpectrometry.DataAnalysis.Quantitative
 			piRelatedIstdCpndNum = m_cpndentry.ISTDCmpdRef;
 			// A compound is counted as having a related ISTD only if the reference is set and
 			// points to another compound, not to itself.
-			return ((-1 != piRelatedIstdCpndNum) && (m_cpndentry.ISTDCmpdRef != compoundId));
+			return ((QUANT_CPNDENTRY.NoInternalStandardReference != piRelatedIstdCpndNum) && (m_cpndentry.ISTDCmpdRef != compoundId));
 		}
 
 		protected void MakeNullRecord()
@@ -1071,8 +1071,7 @@ namespace Agilent.MassSpectrometry.DataAnalysis.Quantitative
 			// gives 0.5 minutes each side.
 			cpnd.rt_d_left = qe.rt_radius / 60000.0;
 			cpnd.rt_d_right = qe.rt_radius / 60000.0;
-			/* defaults to MINUTES */
-			cpnd.rt_win_modifier = 0;
+			cpnd.rt_win_modifier = QUANT_MINUTES;
 			cpnd.tgt_addl_info.paramFile = qe.paramFile;
 
 			cpnd.units_descriptor = qe.defUnitsStr;
@@ -1089,10 +1088,9 @@ namespace Agilent.MassSpectrometry.DataAnalysis.Quantitative
 				cpnd.calib_level_info[i].avg_counter = 0;
 			}
 
-			// Defaults to QUANT_TIMEREF.
-			cpnd.peakSelectCriterion = 1;
+			cpnd.peakSelectCriterion = QUANT_TIMEREF;
 
-			cpnd.uncert_modifier = 0;// defaults to RELATIVE
+			cpnd.uncert_modifier = QUANT_RELATIVE;
 
 			cpnd.aux.cpndType = "";
 			cpnd.aux.casNo = "";

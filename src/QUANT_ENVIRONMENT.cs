@@ -37,7 +37,7 @@ namespace Agilent.MassSpectrometry.DataAnalysis.Quantitative
         /// <summary>
         /// Holds 200 level slots; entries start null, not empty strings.
         /// </summary>
-        public string[] level_id = new string[200];
+        public string[] level_id = new string[QDBMS.QUANT_NUM_CALIB_LEVELS];
         public string defUnitsStr = "";
         public double defSampleAmt;
         public bool quantByHeight;
@@ -47,7 +47,7 @@ namespace Agilent.MassSpectrometry.DataAnalysis.Quantitative
         /// <summary>
         /// Parallel to level_id: the same index refers to the same calibration level.
         /// </summary>
-        public string[] calStdFileName = new string[200];
+        public string[] calStdFileName = new string[QDBMS.QUANT_NUM_CALIB_LEVELS];
         public string calStdDirName = "";
 
         public ushort rteint;

@@ -7,8 +7,8 @@ namespace Agilent.MassSpectrometry.DataAnalysis.Quantitative
     {
         public QUANT_QRATIO_INFO()
         {
-            loResponse = new double[10];
-            hiResponse = new double[10];
+            loResponse = new double[QDBMS.QUANT_NUM_QUALIFIER_IONS];
+            hiResponse = new double[QDBMS.QUANT_NUM_QUALIFIER_IONS];
         }
 
         public double[] loResponse;

@@ -13,10 +13,10 @@ namespace Agilent.MassSpectrometry.DataAnalysis.Quantitative
         /// </summary>
         public QUANT_RESULTS()
         {
-            qualifierModified = new ManualIntegrationState[10];
-            qual_ratio_lo = new double[10];
-            qual_ratio_hi = new double[10];
-            rf = new double[200];
+            qualifierModified = new ManualIntegrationState[QDBMS.QUANT_NUM_QUALIFIER_IONS];
+            qual_ratio_lo = new double[QDBMS.QUANT_NUM_QUALIFIER_IONS];
+            qual_ratio_hi = new double[QDBMS.QUANT_NUM_QUALIFIER_IONS];
+            rf = new double[QDBMS.QUANT_NUM_CALIB_LEVELS];
             primaryHit = new QUANT_SINGLE_HIT();
         }
 

@@ -11,20 +11,20 @@ namespace Agilent.MassSpectrometry.DataAnalysis.Quantitative
         /// </summary>
         public QUANT_SINGLE_HIT()
         {
-            qualifier_resp = new double[10];
-            qualifier_rt = new uint[10];
-            qualifier_st_bl = new double[10];
-            qualifier_end_bl = new double[10];
-            qualifier_st_time = new uint[10];
-            qualifier_end_time = new uint[10];
-            qualifierResponseArea = new double[10];
-            qualifierResponseHeight = new double[10];
-            qualifierBaselineStandardDeviation = new double[10];
-            qualifierPeakErrorFlags = new PeakErrorFlags[10];
-            qualifierPeakStatus = new PeakStatus[10];
-            qualifierSignalToNoise = new double[10];
-            qualifierPeakSymmetry = new double[10];
-            qualifierFullWidthHalfMaximum = new double[10];
+            qualifier_resp = new double[QDBMS.QUANT_NUM_QUALIFIER_IONS];
+            qualifier_rt = new uint[QDBMS.QUANT_NUM_QUALIFIER_IONS];
+            qualifier_st_bl = new double[QDBMS.QUANT_NUM_QUALIFIER_IONS];
+            qualifier_end_bl = new double[QDBMS.QUANT_NUM_QUALIFIER_IONS];
+            qualifier_st_time = new uint[QDBMS.QUANT_NUM_QUALIFIER_IONS];
+            qualifier_end_time = new uint[QDBMS.QUANT_NUM_QUALIFIER_IONS];
+            qualifierResponseArea = new double[QDBMS.QUANT_NUM_QUALIFIER_IONS];
+            qualifierResponseHeight = new double[QDBMS.QUANT_NUM_QUALIFIER_IONS];
+            qualifierBaselineStandardDeviation = new double[QDBMS.QUANT_NUM_QUALIFIER_IONS];
+            qualifierPeakErrorFlags = new PeakErrorFlags[QDBMS.QUANT_NUM_QUALIFIER_IONS];
+            qualifierPeakStatus = new PeakStatus[QDBMS.QUANT_NUM_QUALIFIER_IONS];
+            qualifierSignalToNoise = new double[QDBMS.QUANT_NUM_QUALIFIER_IONS];
+            qualifierPeakSymmetry = new double[QDBMS.QUANT_NUM_QUALIFIER_IONS];
+            qualifierFullWidthHalfMaximum = new double[QDBMS.QUANT_NUM_QUALIFIER_IONS];
         }
 
         public ushort identified;
