@@ -42,7 +42,7 @@ namespace Agilent.MassSpectrometry.DataAnalysis.Quantitative
         /// </summary>
         public TargetCompoundRow FindRelatedISTDCompoundRow(TargetCompoundRow row)
         {
-            if (row.IsISTDCompoundIDNull() || row.ISTDCompoundID == -1)
+            if (row.IsISTDCompoundIDNull() || row.ISTDCompoundID == QUANT_CPNDENTRY.NoInternalStandardReference)
             {
                 return null;
             }
